@@ -41,7 +41,7 @@ public class CApplication : MonoBehaviour {
 
 
 
-	public int _change = 1;
+	public int slot = 1;
 
 
 	// a esta funcion le pasas una textura 2D y crea tres planos a partir de ella (imagen, fondo y borde) y los coloca uno detras de otro para crear un solido a partir de dichos planos.
@@ -91,9 +91,9 @@ public class CApplication : MonoBehaviour {
 		// Slot number is one more than the pictures already placed, so the nth texture fills the
 		// nth cell of a 3x3 grid, row by row from top left. A tenth or later texture matches no
 		// case and stays at the container origin.
-		_change = pictureRatio.Count+1;
+		slot = pictureRatio.Count+1;
 
-		switch (_change) {
+		switch (slot) {
 			case 1:
 				pic.transform.position = new Vector3(-3.1f, 3.5f, -0.1f);
 				break;
