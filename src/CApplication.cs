@@ -57,7 +57,7 @@ public class CApplication : MonoBehaviour {
 		float px = 2.7f;
 		// Height over width; a 400x200 texture gives 0.5, so with width 2.7 the frame is 1.35
 		// units tall.
-		float sy = (float)texture.height / (float)texture.width;
+		float sy = (float)texture.height / texture.width;
 		float psy = px * sy;
 
 		// Front Layer
